@@ -152,6 +152,12 @@ public class GamePlayManager : MonoBehaviour {
 		
 		obj.text = text;
 	}
+
+	public void OkBtnClicked()
+	{
+		OkBtn.transform.parent.gameObject.SetActive(false);
+		Time.timeScale = 1;
+	}
 	
 	
 	
