@@ -1,9 +1,8 @@
-// A stand-in for the tween library's TweenColor: fades value from one colour to the other over duration (scaled time).
+// A stand-in for the tween library's TweenColor: moves its factor towards 1 or 0 over duration (scaled time).
 using System;
 using UnityEngine;
 
 public class TweenColor : MonoBehaviour {
-	public Color from, to, value;
 	public float duration = 1f;
 	public float factor;
 	float target;
@@ -11,7 +10,6 @@ public class TweenColor : MonoBehaviour {
 	void Update () {
 		float step = Time.deltaTime / duration;
 		factor = target > factor ? Math.Min(target, factor + step) : Math.Max(target, factor - step);
-		value = Color.Lerp(from, to, factor);
 	}
 
 	public void PlayForward () { target = 1; }

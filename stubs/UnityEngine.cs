@@ -17,12 +17,11 @@ namespace UnityEngine {
 			var g = (GameObject)obj;
 			g.destroyed = true;
 			Engine.Scene.Remove(g);
-			foreach (var child in g.transform.children.ToList()) Destroy(child.gameObject);
 		}
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 			var from = (GameObject)original;
-			var copy = new GameObject(from.name) { tag = from.tag };
+			var copy = new GameObject();
 			copy.SetActive(from.activeSelf);
 			copy.transform.position = position;
 			foreach (var c in from.components.Skip(1)) {
@@ -35,20 +34,18 @@ namespace UnityEngine {
 	}
 
 	public class GameObject : Object {
-		public string name, tag = "Untagged";
+		public string tag = "Untagged";
 		public Transform transform;
 		internal List<Component> components = new List<Component>();
-		bool active = true;
 
-		public GameObject (string name = "GameObject") {
-			this.name = name;
+		public GameObject () {
 			transform = AddComponent<Transform>();
 			Engine.Scene.Add(this);
 		}
 
-		public bool activeSelf => active;
-		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public void SetActive (bool value) { active = value; }
+		public bool activeSelf { get; private set; } = true;
+		public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public void SetActive (bool value) { activeSelf = value; }
 
 		public T AddComponent<T> () where T : Component, new() {
 			var c = new T { gameObject = this };
@@ -74,22 +71,20 @@ namespace UnityEngine {
 	}
 
 	public class Transform : Component {
-		public Vector3 position, forward = new Vector3(0, 0, 1);
+		public Vector3 position, forward;
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
 		public Transform parent {
 			get => parentTransform;
-			set { parentTransform?.children.Remove(this); parentTransform = value; value?.children.Add(this); }
+			set { parentTransform = value; value.children.Add(this); }
 		}
 
 		public Transform GetChild (int index) => children[index];
 		public void LookAt (Vector3 worldPosition) { forward = (worldPosition - position).normalized; }
 	}
 
-	public class Behaviour : Component {
-		public bool enabled = true;
-	}
+	public class Behaviour : Component { public bool enabled = true; }
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
@@ -109,9 +104,9 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal Coroutine waiter;
-		internal bool done;
 		internal object wait;
-		internal int frame;
+		internal bool done;
+		int frame;
 
 		internal bool Ready => frame < Engine.frame && !(wait is Coroutine) && !(wait is WaitForSeconds w && Time.time < w.end);
 
@@ -140,12 +135,12 @@ namespace UnityEngine {
 	}
 
 	public static class PlayerPrefs {
-		internal static Dictionary<string, int> values = new Dictionary<string, int>();
+		static Dictionary<string, int> values = new Dictionary<string, int>();
 		public static int GetInt (string key, int defaultValue) => values.GetValueOrDefault(key, defaultValue);
 		public static void SetInt (string key, int value) { values[key] = value; }
 	}
 
-	// Not Unity's: the engine's part outside its API, for the example and the tests.
+	// Not Unity's: steps frames and clears the scene, for the example and the tests.
 	public static class Engine {
 		public const float Step = 1 / 60f;
 		public static readonly List<GameObject> Scene = new List<GameObject>();
@@ -181,8 +176,6 @@ namespace UnityEngine {
 		public static void Clear () {
 			Scene.Clear();
 			routines.Clear();
-			PlayerPrefs.values.Clear();
-			Time.timeScale = 1;
 		}
 
 		internal static object Call (object target, string methodName, object value = null) {
@@ -191,17 +184,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Rigidbody : Component {
-		public bool isKinematic;
-	}
-
-	public class Collider : Behaviour {
-		public bool isTrigger;
-	}
-
-	public class Collision {
-		public GameObject gameObject;
-	}
+	public class Rigidbody : Component { public bool isKinematic; }
+	public class Collider : Behaviour { public bool isTrigger; }
+	public class Collision { public GameObject gameObject; }
 
 	public class Animator : Behaviour {
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
@@ -225,31 +210,13 @@ namespace UnityEngine {
 		public override string ToString () => $"({x:F1}, {y:F1}, {z:F1})";
 	}
 
-	public struct Quaternion {
-		public static Quaternion identity;
-	}
+	public struct Quaternion { public static Quaternion identity; }
 
-	public struct Color {
-		public float r, g, b, a;
-		public static Color Lerp (Color from, Color to, float t) => new Color {
-			r = from.r + (to.r - from.r) * t, g = from.g + (to.g - from.g) * t, b = from.b + (to.b - from.b) * t, a = from.a + (to.a - from.a) * t };
-	}
-
-	public class SpaceAttribute : Attribute {
-		public SpaceAttribute (float height) { }
-	}
+	public class SpaceAttribute : Attribute { public SpaceAttribute (float height) { } }
 }
 
 namespace UnityEngine.UI {
-	public class Text : Behaviour {
-		public string text = "";
-	}
-
-	public class Slider : Behaviour {
-		public float value;
-	}
-
-	public class Button : Behaviour {
-		public bool interactable = true;
-	}
+	public class Text : Behaviour { public string text = ""; }
+	public class Slider : Behaviour { public float value; }
+	public class Button : Behaviour { public bool interactable = true; }
 }
