@@ -3,10 +3,6 @@ using UnityEngine;
 public class CiviliansScript : MonoBehaviour {
 
 
-		public CiviliansScript()
-		{
-		}
-
 		/// <summary>
 		/// Starts with the ragdoll off: child bodies kinematic and child colliders triggers.
 		/// </summary>
