@@ -139,7 +139,7 @@ public class GamePlayManager : MonoBehaviour {
 		// text over time
 		for (int i = 0; i < text.Length; i++) {
 			gradualText += text[i];
-			obj.text = gradualText + string.Empty ;
+			obj.text = gradualText;
 			// Waits in real time because scaled waits never end at timeScale 0. At 0.03 s per
 			// character, 100 characters take about 3 s.
 			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(speed));
