@@ -24,7 +24,7 @@ public class EnemyAI : MonoBehaviour {
 
 	public void ShootTarget()
 	{
-		GameObject Bullet = Instantiate (BulletPrefab, BulletPos.position, Quaternion.identity) as GameObject;
+		GameObject Bullet = Instantiate (BulletPrefab, BulletPos.position, Quaternion.identity);
 		// Target must be set before activation so DestroyBullet.Start has something to aim at.
 		Bullet.GetComponent<DestroyBullet> ().Target = Target.transform;
 		Bullet.SetActive (true);

@@ -19,8 +19,8 @@ namespace UnityEngine {
 			Engine.Scene.Remove(g);
 		}
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			var from = (GameObject)original;
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
+			var from = original as GameObject;
 			var copy = new GameObject();
 			copy.SetActive(from.activeSelf);
 			copy.transform.position = position;
@@ -29,7 +29,7 @@ namespace UnityEngine {
 				clone.gameObject = copy;
 				copy.components.Add(clone);
 			}
-			return copy;
+			return copy as T;
 		}
 	}
 
