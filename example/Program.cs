@@ -28,7 +28,7 @@ public class Program {
 		manager = New<GamePlayManager>();
 		manager.Levels = new GameObject[10];
 		manager.ObjectiveTexts = new string[10];
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < manager.Levels.Length; i++) {
 			manager.Levels[i] = Hidden();
 			Hidden().transform.parent = manager.Levels[i].transform;
 			manager.ObjectiveTexts[i] = "Level " + (i + 1) + ": take out every target.";
